@@ -16,7 +16,7 @@ namespace HtmlAgilityPack
 
         public override int GetByteCount(char[] chars, int index, int count)
         {
-            return count;
+            return GetBytes(new string(chars, index, count)).Length;
         }
 
         public override byte[] GetBytes(string unicodeString)
@@ -64,7 +64,7 @@ namespace HtmlAgilityPack
 
         public override int GetCharCount(byte[] bytes, int index, int count)
         {
-            return count;
+            return GetChars(bytes, index, count, new char[count], 0);
         }
 
         public override int GetChars(byte[] bytes, int byteIndex, int byteCount, char[] chars, int charIndex)
@@ -108,7 +108,7 @@ namespace HtmlAgilityPack
 
         public override int GetMaxByteCount(int charCount)
         {
-            return charCount;
+            return charCount * 2;
         }
 
         public override int GetMaxCharCount(int byteCount)

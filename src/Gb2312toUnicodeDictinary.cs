@@ -13,12 +13,13 @@ namespace HtmlAgilityPack
     {
         public static readonly int Count = 7426;
         private static Dictionary<UInt16, UInt16> gb2312toUnicode = null;
+        private static readonly object _loadLock = new object();
 
         public static void LoadDict() {
             // Any exception ends loading silently; entries added before it stay in the dictionary.
             try
             {
-                var stream = new BinaryReader(typeof(Gb2312toUnicodeDictinary).Assembly.GetManifestResourceStream("HtmlAgilityPack.Gb2312toUnicode"));                
+                using var stream = new BinaryReader(typeof(Gb2312toUnicodeDictinary).Assembly.GetManifestResourceStream("HtmlAgilityPack.Gb2312toUnicode"));                
                 gb2312toUnicode = new Dictionary<ushort,ushort>(7500);
                 int count = 0;
                 // The resource holds pairs of UInt16 values: the GB code, then the Unicode value.
@@ -43,9 +44,13 @@ namespace HtmlAgilityPack
         
         public static bool TryGetChar(byte[] b,out char gbchar)
         {
-            if (gb2312toUnicode == null)
+            // Loads under a lock, so that no thread reads the dictionary while another fills it.
+            lock (_loadLock)
             {
-                LoadDict();
+                if (gb2312toUnicode == null)
+                {
+                    LoadDict();
+                }
             }
             if (b.Length>2)
             {

@@ -12,12 +12,13 @@ namespace HtmlAgilityPack
     {
         public static readonly int Count = 7426;
         private static Dictionary<UInt16, UInt16> unicodeToGb2312 = null;
+        private static readonly object _loadLock = new object();
 
         public static void LoadDict()
         {
             try
             {
-                var stream = new BinaryReader(typeof(Gb2312toUnicodeDictinary).Assembly.GetManifestResourceStream("HtmlAgilityPack.UnicodeToGb2312"));
+                using var stream = new BinaryReader(typeof(Gb2312toUnicodeDictinary).Assembly.GetManifestResourceStream("HtmlAgilityPack.UnicodeToGb2312"));
                 unicodeToGb2312 = new Dictionary<ushort, ushort>(7500);
                 int count = 0;
                 // The loop ends only when ReadUInt16 throws at the end of the stream, which the
@@ -44,9 +45,13 @@ namespace HtmlAgilityPack
 
         public static bool TryGetByte(char uChar, out byte[] gbByte)
         {
-            if (unicodeToGb2312 == null)
+            // Loads under a lock, so that no thread reads the dictionary while another fills it.
+            lock (_loadLock)
             {
-                LoadDict();
+                if (unicodeToGb2312 == null)
+                {
+                    LoadDict();
+                }
             }
             UInt16 gb;
                                                   

@@ -1,3 +1,5 @@
+using System.Reflection;
+using System.Threading;
 using Xunit;
 
 namespace HtmlAgilityPack.Tests
@@ -38,6 +40,39 @@ namespace HtmlAgilityPack.Tests
             Assert.Equal(Chinese, encoding.GetBytes("中文".ToCharArray()));
             Assert.Equal(4, encoding.GetBytes("中文", 0, 2, new byte[encoding.GetMaxByteCount(2)], 0));
             Assert.Equal("中文".ToCharArray(), encoding.GetChars(Chinese));
+        }
+
+        [Fact]
+        public void FirstUseFromManyThreads_SeesWholeTables()
+        {
+            for (int round = 0; round < 20; round++)
+            {
+                // Drops both loaded tables, so that the threads below race to load them.
+                foreach (string table in new[] { "Gb2312toUnicodeDictinary.gb2312toUnicode", "UnicodeToGb2312Dictonary.unicodeToGb2312" })
+                {
+                    string[] names = table.Split('.');
+                    typeof(Gb2312Encoding).Assembly.GetType("HtmlAgilityPack." + names[0])
+                        .GetField(names[1], BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+                }
+                string[] decoded = new string[8];
+                using Barrier start = new Barrier(decoded.Length);
+                Thread[] threads = new Thread[decoded.Length];
+                for (int i = 0; i < threads.Length; i++)
+                {
+                    int slot = i;
+                    threads[i] = new Thread(() =>
+                    {
+                        start.SignalAndWait();
+                        decoded[slot] = Gb2312Encoding.Current.GetString(Gb2312Encoding.Current.GetBytes("中文字符测试啊"), 0, 14);
+                    });
+                    threads[i].Start();
+                }
+                foreach (Thread thread in threads)
+                {
+                    thread.Join();
+                }
+                Assert.All(decoded, text => Assert.Equal("中文字符测试啊", text));
+            }
         }
     }
 }

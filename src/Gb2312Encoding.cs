@@ -9,8 +9,6 @@ namespace HtmlAgilityPack
         private readonly static Gb2312Encoding current = new Gb2312Encoding();
         public static Gb2312Encoding Current { get { return current; } }
 
-
-        object lockObject = new object();
         public Gb2312Encoding() {            
         }
 
@@ -35,7 +33,7 @@ namespace HtmlAgilityPack
                 }
                 else
                 {
-                    byte[] gb2312Byte = new byte[2];
+                    byte[] gb2312Byte;
                     // On success the pair comes lead byte first, e.g. table value 0x3021 is
                     // written as bytes B0 A1.
                     if (UnicodeToGb2312Dictonary.TryGetByte(ch, out gb2312Byte))
@@ -85,7 +83,7 @@ namespace HtmlAgilityPack
                     continue;
                 }
                 byte[] bytesToTranslate = new byte[] { bytes[i], bytes[i + 1] };
-                char charTranslated = '拍';
+                char charTranslated;
                 // The two bytes are tried as one pair; if the pair is not in the table, only the
                 // first byte is used, and the second is tried again as the start of the next pair.
                 if (Gb2312toUnicodeDictinary.TryGetChar(bytesToTranslate, out charTranslated))
@@ -127,7 +125,7 @@ namespace HtmlAgilityPack
         {
             get
             {
-                return 7426;             
+                return Gb2312toUnicodeDictinary.Count;
             }
         }
 

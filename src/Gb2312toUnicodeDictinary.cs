@@ -21,14 +21,12 @@ namespace HtmlAgilityPack
             {
                 using var stream = new BinaryReader(typeof(Gb2312toUnicodeDictinary).Assembly.GetManifestResourceStream("HtmlAgilityPack.Gb2312toUnicode"));                
                 gb2312toUnicode = new Dictionary<ushort,ushort>(7500);
-                int count = 0;
                 // The resource holds pairs of UInt16 values: the GB code, then the Unicode value.
                 // For a repeated GB code, the first entry is kept.
                 while (stream.PeekChar()>=0)
                 {     
                     UInt16 gb = stream.ReadUInt16();
                     UInt16 unicode = stream.ReadUInt16();
-                    count++;
                     if (!gb2312toUnicode.ContainsKey(gb))
                     {
                         gb2312toUnicode.Add(gb, unicode);
@@ -63,7 +61,7 @@ namespace HtmlAgilityPack
             byte temp = b[0];
             b[0]=b[1];
             b[1]=temp;
-            UInt16 gbUInt16 = (UInt16)(BitConverter.ToUInt16(b,0) - (UInt16)0x8080);
+            UInt16 gbUInt16 = (UInt16)(BitConverter.ToUInt16(b,0) - 0x8080);
             if (gb2312toUnicode.TryGetValue(gbUInt16, out unicodeUInt16))
             {
                 byte[] unbyte = BitConverter.GetBytes(unicodeUInt16);      
@@ -72,7 +70,7 @@ namespace HtmlAgilityPack
             }
             else
             {
-                gbchar = '拍';
+                gbchar = '\0';
                 return false;
             }
         }

@@ -20,14 +20,12 @@ namespace HtmlAgilityPack
             {
                 using var stream = new BinaryReader(typeof(Gb2312toUnicodeDictinary).Assembly.GetManifestResourceStream("HtmlAgilityPack.UnicodeToGb2312"));
                 unicodeToGb2312 = new Dictionary<ushort, ushort>(7500);
-                int count = 0;
                 // The loop ends only when ReadUInt16 throws at the end of the stream, which the
                 // catch below absorbs. For a repeated Unicode value, the first entry is kept.
                 while (true)
                 {
                     UInt16 unicode = stream.ReadUInt16();
                     UInt16 gb = stream.ReadUInt16();
-                    count++;
                    
                     if (!unicodeToGb2312.ContainsKey(unicode))
                     {
@@ -62,7 +60,7 @@ namespace HtmlAgilityPack
             {
                 // Adds 0x80 to each byte and swaps so the lead byte comes first, e.g. 0x3021
                 // becomes B0 A1.
-                byte[] gbB = BitConverter.GetBytes((UInt16)(gb + (UInt16)0x8080));
+                byte[] gbB = BitConverter.GetBytes((UInt16)(gb + 0x8080));
                 byte temp = gbB[0];
                 gbB[0] = gbB[1];
                 gbB[1] = temp;

@@ -36,7 +36,7 @@ namespace HtmlAgilityPack
                     byte[] gb2312Byte;
                     // On success the pair comes lead byte first, e.g. table value 0x3021 is
                     // written as bytes B0 A1.
-                    if (UnicodeToGb2312Dictonary.TryGetByte(ch, out gb2312Byte))
+                    if (UnicodeToGb2312Dictionary.TryGetByte(ch, out gb2312Byte))
                     {
                         result.Add(gb2312Byte[0]);
                         result.Add(gb2312Byte[1]);
@@ -86,7 +86,7 @@ namespace HtmlAgilityPack
                 char charTranslated;
                 // The two bytes are tried as one pair; if the pair is not in the table, only the
                 // first byte is used, and the second is tried again as the start of the next pair.
-                if (Gb2312toUnicodeDictinary.TryGetChar(bytesToTranslate, out charTranslated))
+                if (Gb2312ToUnicodeDictionary.TryGetChar(bytesToTranslate, out charTranslated))
                 {
                     chars[result] = charTranslated;
                     result++;
@@ -125,7 +125,7 @@ namespace HtmlAgilityPack
         {
             get
             {
-                return Gb2312toUnicodeDictinary.Count;
+                return Gb2312ToUnicodeDictionary.Count;
             }
         }
 

@@ -48,7 +48,7 @@ namespace HtmlAgilityPack.Tests
             for (int round = 0; round < 20; round++)
             {
                 // Drops both loaded tables, so that the threads below race to load them.
-                foreach (string table in new[] { "Gb2312toUnicodeDictinary.gb2312toUnicode", "UnicodeToGb2312Dictonary.unicodeToGb2312" })
+                foreach (string table in new[] { "Gb2312ToUnicodeDictionary.gb2312toUnicode", "UnicodeToGb2312Dictionary.unicodeToGb2312" })
                 {
                     string[] names = table.Split('.');
                     typeof(Gb2312Encoding).Assembly.GetType("HtmlAgilityPack." + names[0])

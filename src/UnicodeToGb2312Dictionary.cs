@@ -8,7 +8,7 @@ namespace HtmlAgilityPack
     /// Lazily loaded reverse map from UTF-16 code units to GB2312 codes, with 0x80 taken off each
     /// byte.
     /// </summary>
-    internal static class UnicodeToGb2312Dictonary
+    internal static class UnicodeToGb2312Dictionary
     {
         public static readonly int Count = 7426;
         private static Dictionary<UInt16, UInt16> unicodeToGb2312 = null;
@@ -18,7 +18,7 @@ namespace HtmlAgilityPack
         {
             try
             {
-                using var stream = new BinaryReader(typeof(Gb2312toUnicodeDictinary).Assembly.GetManifestResourceStream("HtmlAgilityPack.UnicodeToGb2312"));
+                using var stream = new BinaryReader(typeof(UnicodeToGb2312Dictionary).Assembly.GetManifestResourceStream("HtmlAgilityPack.UnicodeToGb2312"));
                 unicodeToGb2312 = new Dictionary<ushort, ushort>(7500);
                 // The loop ends only when ReadUInt16 throws at the end of the stream, which the
                 // catch below absorbs. For a repeated Unicode value, the first entry is kept.
@@ -53,9 +53,9 @@ namespace HtmlAgilityPack
             }
             UInt16 gb;
                                                   
-            char[] sbuChar = new char[] { uChar };
+            char[] uChars = new char[] { uChar };
             // Gets the char's UTF-16 code unit as a number.
-            UInt16 unicode = BitConverter.ToUInt16(Encoding.Unicode.GetBytes(sbuChar),0);
+            UInt16 unicode = BitConverter.ToUInt16(Encoding.Unicode.GetBytes(uChars),0);
             if (unicodeToGb2312.TryGetValue(unicode, out gb))
             {
                 // Adds 0x80 to each byte and swaps so the lead byte comes first, e.g. 0x3021
@@ -71,7 +71,7 @@ namespace HtmlAgilityPack
             {
                 // When the char is not in the table, gbByte holds its UTF-8 bytes and false is
                 // returned.
-                gbByte = Encoding.UTF8.GetBytes(sbuChar);
+                gbByte = Encoding.UTF8.GetBytes(uChars);
                 return false;
             }
         }

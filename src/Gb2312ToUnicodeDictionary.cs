@@ -9,7 +9,7 @@ namespace HtmlAgilityPack
     /// Lazily loaded map from GB2312 codes, with 0x80 taken off each byte, to UTF-16 code units,
     /// read from an embedded resource.
     /// </summary>
-    internal static class Gb2312toUnicodeDictinary
+    internal static class Gb2312ToUnicodeDictionary
     {
         public static readonly int Count = 7426;
         private static Dictionary<UInt16, UInt16> gb2312toUnicode = null;
@@ -19,7 +19,7 @@ namespace HtmlAgilityPack
             // Any exception ends loading silently; entries added before it stay in the dictionary.
             try
             {
-                using var stream = new BinaryReader(typeof(Gb2312toUnicodeDictinary).Assembly.GetManifestResourceStream("HtmlAgilityPack.Gb2312toUnicode"));                
+                using var stream = new BinaryReader(typeof(Gb2312ToUnicodeDictionary).Assembly.GetManifestResourceStream("HtmlAgilityPack.Gb2312toUnicode"));                
                 gb2312toUnicode = new Dictionary<ushort,ushort>(7500);
                 // The resource holds pairs of UInt16 values: the GB code, then the Unicode value.
                 // For a repeated GB code, the first entry is kept.
